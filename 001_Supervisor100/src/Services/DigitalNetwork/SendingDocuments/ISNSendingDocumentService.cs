@@ -1,0 +1,13 @@
+using System.Threading.Tasks;
+using Supervisor100.Models.LorvoviaModels;
+
+namespace Supervisor100.Services.DigitalNetwork.SendingDocuments
+{
+    /// <summary>
+    /// Posts a sync sending-documents model for a database.
+    /// </summary>
+    public interface ISNSendingDocumentService
+    {
+        Task PostDocumentAsync(string database, LorvoviaSyncSendingDocumentsModel lorvoviaSendingDocuments);
+    }
+}
