@@ -1,7 +1,7 @@
 using System;
 using System.Net.Http;
 using System.Security;
-using Supervisor100.Extensions;
+using Supervisor100Configuration.Extensions;
 
 namespace Supervisor100.OpenTelemetry
 {

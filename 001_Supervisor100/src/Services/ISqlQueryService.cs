@@ -5,8 +5,8 @@ using Supervisor100.Models.Common;
 using Supervisor100.Models.EReportingApiModels;
 using Supervisor100.Models.DorneNoModels;
 using Supervisor100.Models.TalteTixModels;
-using Supervisor100.Models.LorvoviaModels;
-using Supervisor100.Models.LorvoviaNotificationQueueModels;
+using Supervisor100.Models.Sage100Models;
+using Supervisor100.Models.Sage100NotificationQueueModels;
 using Supervisor100.Services.Cache;
 using System;
 using System.Collections.Generic;
@@ -36,8 +36,8 @@ namespace Supervisor100.Services
         /// <summary>
         /// updateIfExist defaults to false, so callers must opt in to updating an existing entry.
         /// </summary>
-        Task AddNotificationQueueAsync(string database, LorvoviaSqlNotificationQueue lorvoviaSqlNotificationQueue, bool updateIfExist = false, CancellationToken stoppingToken = default, string azureServerName = null, string azureDatabaseName = null);
-        Task<LorvoviaSqlNotificationQueue> GetNotificationQueueFromOrderAsync(string database, int order);
+        Task AddNotificationQueueAsync(string database, Sage100SqlNotificationQueue sage100SqlNotificationQueue, bool updateIfExist = false, CancellationToken stoppingToken = default, string azureServerName = null, string azureDatabaseName = null);
+        Task<Sage100SqlNotificationQueue> GetNotificationQueueFromOrderAsync(string database, int order);
         Task DeleteFileFromFilestreamAsync(string database, string streamId);
         Task DeleteNotificationQueueAsync(string database, int order);
         /// <summary>
@@ -86,7 +86,7 @@ namespace Supervisor100.Services
         /// Two nullable execution dates bound the invoice window; the task-queue invoice methods
         /// below take the same pair.
         /// </summary>
-        Task<IEnumerable<LorvoviaSyncSendingDocumentsModel>> GetListInvoicesAsync(string database, DateTime? executionDate1, DateTime? executionDate2);
+        Task<IEnumerable<Sage100SyncSendingDocumentsModel>> GetListInvoicesAsync(string database, DateTime? executionDate1, DateTime? executionDate2);
         Task<IEnumerable<CommonTaskQueue>> GetListTaskQueueInvoicesAsync(string database, DateTime? executionDate1, DateTime? executionDate2);
         Task<IEnumerable<ContactSyncModel>> GetListContactTiersAsync(string database, DateTime? modificationTime, int cbMarq);
         Task<IEnumerable<ContactSyncModel>> GetListContactDossierAsync(string database, DateTime? modificationTime, string parentCompanyErpKey, int cbMarq);
@@ -118,9 +118,9 @@ namespace Supervisor100.Services
         Task DeleteSettingsAsync(string database, string key);
         Task<CompanySyncModel> GetCompanyAsync(string database);
         Task<SxpCompanyModel> GetDossierSxpAsync(string database);
-        Task<List<LorvoviaSqlNotificationQueue>> GetNotifByTestIdAsync(string database, int testId);
+        Task<List<Sage100SqlNotificationQueue>> GetNotifByTestIdAsync(string database, int testId);
         Task SqlUpdateStatusECDocDnAsync(string database, string snId, string erpKey, string statut, SNReceivingStatusInvoiceAttributes receivingStatusInvoice = null);
-        Task<LorvoviaInvoiceStatus> GetStatusECDocDnAsync(string database, string doPiece, string snId);
+        Task<Sage100InvoiceStatus> GetStatusECDocDnAsync(string database, string doPiece, string snId);
         Task<int> GetDoTypeFromDoPieceInvoiceAsync(string database, string doPiece);
         Task<string> GetIntituleMotifRefusFromCode(string database, string CodeMotif);
         Task UpdateInvoiceIdSNAsync(string database, string erpKey, string snId, InvoiceDomaine invoiceDomaine);
@@ -131,8 +131,8 @@ namespace Supervisor100.Services
         /// <summary>
         /// Each tuple holds the network id, the new invoice status and an unnamed string.
         /// </summary>
-        Task UpdateInvoicesStatusAndCommentAsync(string database, List<(string snId, LorvoviaInvoiceStatus, string)> documentsSN, CancellationToken stoppingToken = default);
-        Task UpdateInvoiceStatusAndCommentAsync(string database, string erpKey, LorvoviaInvoiceStatus invoiceStatus, string commentInvoice);
+        Task UpdateInvoicesStatusAndCommentAsync(string database, List<(string snId, Sage100InvoiceStatus, string)> documentsSN, CancellationToken stoppingToken = default);
+        Task UpdateInvoiceStatusAndCommentAsync(string database, string erpKey, Sage100InvoiceStatus invoiceStatus, string commentInvoice);
         Task UpdatePROT_RoleSxp(string database, string userEmail, string roleName);
         Task<string> GetTaskQueueParameters(string database, string sqlconstant);
         Task<string> GetSXPRoleName(string database, string userEmail);
@@ -142,7 +142,7 @@ namespace Supervisor100.Services
         Task UpdateUserInvitation(string database, string userEmail, int idProtUserInvit, int idProtCopilot = 1);
         Task UpdateUserFlag(string database, string userEmail, string typeBase);
         Task<List<ListUsersProtection>> GetListUser(string database);
-        Task UpdateInvoiceStatusAndOtherFieldsAsync(string database, string snId, LorvoviaMotifRefusModel lorvoviaMotifRefusModel);
+        Task UpdateInvoiceStatusAndOtherFieldsAsync(string database, string snId, Sage100MotifRefusModel sage100MotifRefusModel);
         Task InsertTaskQueueInvoicesSyncAsync(string database, List<int> invoicesOrder);
         Task DeleteTaskQueueInvoicesOrderAsync(string database);
         Task<string[]> GetListDocIdSnEmptyAsync(string database, CancellationToken stoppingToken = default);
@@ -154,12 +154,12 @@ namespace Supervisor100.Services
         Task DeletePaymentDeleteTrackingAsync(string database, List<SNPaymentAppliedModel> paymentsApplied);
         Task UpdateLinkedInvoiceEntitiesDateModification(string database, DateTime dateModificationUTC, string erpKey);
         Task CreateNewSyncDatabase(string database, DateTime executionDateUTC);
-        Task<List<LorvoviaSyncSendingDocumentsModel>> GetListInvoicePayment(string database, DateTime? dateModification);
+        Task<List<Sage100SyncSendingDocumentsModel>> GetListInvoicePayment(string database, DateTime? dateModification);
         Task<int> GetFactureOptionTraitement(string database);
         Task<CustomerInfo> GetCustomerInfos(string database, string azureServerName = null, string azureDatabaseName = null);
-        Task<LorvoviaEReportingCalendarModel> SqlGetEReportingCalendarAsync(string database, LorvoviaEReportingCalendarType calendarType);
-        Task SqlUpdateEReportingCalendarSnIdAsync(string database, LorvoviaEReportingCalendarType calendarType, Guid snEReportingId);
-        Task SqlUpdateEReportingCalendarSnIdAndPrevIdAsync(string database, LorvoviaEReportingCalendarType calendarType);
+        Task<Sage100EReportingCalendarModel> SqlGetEReportingCalendarAsync(string database, Sage100EReportingCalendarType calendarType);
+        Task SqlUpdateEReportingCalendarSnIdAsync(string database, Sage100EReportingCalendarType calendarType, Guid snEReportingId);
+        Task SqlUpdateEReportingCalendarSnIdAndPrevIdAsync(string database, Sage100EReportingCalendarType calendarType);
         /// <summary>
         /// Returns a named tuple of siren, siret and default VAT id.
         /// </summary>

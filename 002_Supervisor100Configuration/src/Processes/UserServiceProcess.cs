@@ -9,6 +9,7 @@ using System.Security.AccessControl;
 using Supervisor100Configuration.Extensions;
 using Supervisor100Configuration.Logs;
 using Supervisor100Configuration.Utilities;
+using Supervisor100Configuration.Constants;
 using System.Management;
 using System.Text;
 using System.Diagnostics;
@@ -55,7 +56,7 @@ public class UserServiceProcess : IProcess
             // exist" path.
             try
             {
-                using DirectoryEntry superUser = users.Find("SageSupervisor100");
+                using DirectoryEntry superUser = users.Find(ServiceConstants.UserSupervisor100);
                 if (superUser != null)
                 {
                     if (_uninstall)
@@ -119,7 +120,7 @@ public class UserServiceProcess : IProcess
     private void CreateUser(DirectoryEntries users, string description)
     {
         Console.WriteLine("L'utilisateur n'existe pas. Création de l'utilisateur...");
-        var superUser = users.Add("SageSupervisor100", "User");
+        var superUser = users.Add(ServiceConstants.UserSupervisor100, "User");
         superUser.Invoke("SetPassword", _password.ToUnsecureString());
         superUser.Properties["Description"].Add(description);
         // Adds 0x10000 to UserFlags, which is the ADSI "password never expires" flag.
@@ -222,7 +223,7 @@ public class UserServiceProcess : IProcess
     {
         // Obtenir le répertoire du fichier exécutable
         string? directoryPath = Path.GetDirectoryName(_exePathSupervisor);
-        string QualifiedUserName = DomainHelper.GetQualifiedUserName("SageSupervisor100");
+        string QualifiedUserName = DomainHelper.GetQualifiedUserName(ServiceConstants.UserSupervisor100);
 
         // A bare file name gives an empty directory, and in that case no rights are changed.
         if (!string.IsNullOrEmpty(directoryPath))
@@ -250,7 +251,7 @@ public class UserServiceProcess : IProcess
     /// </summary>
     private void DeleteUserAndCleanup(DirectoryEntry user, DirectoryEntries users)
     {
-        string? userSid = ResolveSid("SageSupervisor100");
+        string? userSid = ResolveSid(ServiceConstants.UserSupervisor100);
 
         DeleteUserProfiles(userSid);
         DeleteProfileDirectories();
@@ -289,9 +290,9 @@ public class UserServiceProcess : IProcess
                 bool matchSid = userSid != null &&
                                 string.Equals(sid, userSid, StringComparison.OrdinalIgnoreCase);
                 // Matching by folder prefix also catches duplicate profiles such as
-                // SageSupervisor100.HOST whose SID no longer resolves.
+                // the account name followed by .HOST whose SID no longer resolves.
                 bool matchFolder = localPath != null &&
-                                   Path.GetFileName(localPath).StartsWith("SageSupervisor100", StringComparison.OrdinalIgnoreCase);
+                                   Path.GetFileName(localPath).StartsWith(ServiceConstants.UserSupervisor100, StringComparison.OrdinalIgnoreCase);
 
                 if (matchSid || matchFolder)
                     profile.Delete();
@@ -310,7 +311,7 @@ public class UserServiceProcess : IProcess
             // The profiles root is taken as the parent of the current user's profile folder.
             string usersRoot = Path.GetDirectoryName(
                 Environment.GetFolderPath(Environment.SpecialFolder.UserProfile))!;
-            string[] dirs = Directory.GetDirectories(usersRoot, "SageSupervisor100*");
+            string[] dirs = Directory.GetDirectories(usersRoot, ServiceConstants.UserSupervisor100 + "*");
 
             foreach (string dir in dirs)
             {
@@ -372,7 +373,7 @@ public class UserServiceProcess : IProcess
                 using var subKey = profileList.OpenSubKey(subKeyName);
                 string? imagePath = subKey?.GetValue("ProfileImagePath")?.ToString();
                 if (imagePath != null &&
-                    Path.GetFileName(imagePath).StartsWith("SageSupervisor100", StringComparison.OrdinalIgnoreCase))
+                    Path.GetFileName(imagePath).StartsWith(ServiceConstants.UserSupervisor100, StringComparison.OrdinalIgnoreCase))
                 {
                     profileList.DeleteSubKeyTree(subKeyName);
                 }
@@ -411,7 +412,7 @@ public class UserServiceProcess : IProcess
             if (!File.Exists(cfgPath)) return;
 
             string content = File.ReadAllText(cfgPath);
-            string qualifiedUser = DomainHelper.GetQualifiedUserName("SageSupervisor100");
+            string qualifiedUser = DomainHelper.GetQualifiedUserName(ServiceConstants.UserSupervisor100);
 
             if (!content.Contains(qualifiedUser, StringComparison.OrdinalIgnoreCase))
             {

@@ -1,6 +1,6 @@
 using Supervisor100.Configuration;
 using Supervisor100.Enums;
-using Supervisor100.Extensions;
+using Supervisor100Configuration.Extensions;
 using Supervisor100.Factories;
 using Supervisor100.Models.DorneNoApiModels;
 using Supervisor100.Services.Cache;

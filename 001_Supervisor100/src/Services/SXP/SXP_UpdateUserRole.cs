@@ -2,7 +2,7 @@ using Microsoft.Extensions.Logging;
 using Newtonsoft.Json;
 using Supervisor100.Configuration;
 using Supervisor100.Exceptions;
-using Supervisor100.Extensions;
+using Supervisor100Configuration.Extensions;
 using Supervisor100.Factories;
 using Supervisor100.Models.TalteTixModels;
 using Supervisor100.Services;

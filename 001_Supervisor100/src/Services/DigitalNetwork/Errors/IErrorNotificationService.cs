@@ -1,5 +1,5 @@
 using System.Threading.Tasks;
-using Supervisor100.Models.LorvoviaNotificationQueueModels;
+using Supervisor100.Models.Sage100NotificationQueueModels;
 
 namespace Supervisor100.Services.DigitalNetwork.Errors
 {

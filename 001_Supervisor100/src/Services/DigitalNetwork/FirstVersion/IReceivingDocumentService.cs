@@ -1,5 +1,5 @@
 using Supervisor100.Models.ReceivingDocumentModels;
-using Supervisor100.Models.LorvoviaModels;
+using Supervisor100.Models.Sage100Models;
 using System.IO;
 using System.Threading.Tasks;
 

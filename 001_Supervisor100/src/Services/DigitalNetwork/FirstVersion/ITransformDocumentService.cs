@@ -1,4 +1,4 @@
-using Supervisor100.Models.LorvoviaModels;
+using Supervisor100.Models.Sage100Models;
 using Supervisor100.Models.TransformDocumentModels;
 using System.IO;
 using System.Threading.Tasks;
@@ -15,8 +15,8 @@ namespace Supervisor100.Services.DigitalNetwork.FirstVersion
         /// </summary>
         Task<Stream> DownloadFileAsync(string database, TransformGetIdResponse response);
         Task<TransformGetIdResponse> GetIdAsync(string database, string idTransform);
-        Task<TransformPostResponse> PostTransformAsync(string database, LorvoviaTransformDocumentsModel lorvoviaTransformDocumentsModel);
-        Task UploadFilesAsync(TransformPostResponse response, LorvoviaTransformDocumentsModel lorvoviaTransformDocumentsModel);
+        Task<TransformPostResponse> PostTransformAsync(string database, Sage100TransformDocumentsModel sage100TransformDocumentsModel);
+        Task UploadFilesAsync(TransformPostResponse response, Sage100TransformDocumentsModel sage100TransformDocumentsModel);
         /// <summary>
         /// Factur-X to UBL transform, taking a command object.
         /// </summary>

@@ -1,5 +1,5 @@
 using System.Threading.Tasks;
-using Supervisor100.Models.LorvoviaModels;
+using Supervisor100.Models.Sage100Models;
 
 namespace Supervisor100.Services.DigitalNetwork.SendingDocuments
 {
@@ -8,6 +8,6 @@ namespace Supervisor100.Services.DigitalNetwork.SendingDocuments
     /// </summary>
     public interface ISNSendingDocumentService
     {
-        Task PostDocumentAsync(string database, LorvoviaSyncSendingDocumentsModel lorvoviaSendingDocuments);
+        Task PostDocumentAsync(string database, Sage100SyncSendingDocumentsModel sage100SendingDocuments);
     }
 }

@@ -13,17 +13,11 @@ using Supervisor100.Enums;
 using Supervisor100.Exceptions;
 using Supervisor100.Helpers;
 using Supervisor100.Models.Common;
-using Supervisor100.Models.DnModels;
-using Supervisor100.Models.DnModels.AccessModels;
-using Supervisor100.Models.DnModels.EncryptModels;
-using Supervisor100.Models.DnModels.EntityModels;
 using Supervisor100.Models.DorneNoModels;
 using Supervisor100.Models.Sage100Models;
 using Supervisor100.Models.Sage100NotificationQueueModels;
-using Supervisor100.Models.DnTokenModels;
 using Supervisor100.Models.SynchroModels.SyncModels;
 using Supervisor100.Models.SynchroModels.ZipFiles;
-using Supervisor100.Services.DigitalNetwork.Api;
 using Supervisor100.Services.DigitalNetwork.Errors;
 using Supervisor100.Services.DigitalNetwork.FirstVersion;
 using Supervisor100.Services.DorneNo.Api;
@@ -32,8 +26,6 @@ using Supervisor100.Utils;
 using System.Xml.Serialization;
 using Supervisor100.DorneNo;
 using Supervisor100.Models.SyncTaskModels;
-using Sage100Supervisor.Connector;
-using Supervisor100.DorneNo.Models;
 
 namespace Supervisor100.Services.DigitalNetwork.SendingDocuments
 {

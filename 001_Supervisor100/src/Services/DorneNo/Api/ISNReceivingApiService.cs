@@ -1,6 +1,5 @@
 using Supervisor100.Configuration.TaskErrorPolicy;
 using Supervisor100.Models.Common;
-using Supervisor100.Models.Exceptions;
 using Supervisor100.Models.Sage100NotificationQueueModels;
 using Supervisor100.Models.DorneNoModels;
 using Supervisor100.Models.SyncTaskModels;
@@ -9,7 +8,6 @@ using Supervisor100.Utils;
 using Microsoft.Extensions.Options;
 using Newtonsoft.Json;
 using Supervisor100.Models.SynchroModels;
-using static Supervisor100.DorneNo.NetMessage.ENotifCommand;
 
 namespace Supervisor100.Services.DorneNo.Api;
 

@@ -1,11 +1,9 @@
 using Supervisor100.Configuration.TaskErrorPolicy;
 using Supervisor100.Models.Common;
 using Supervisor100.Models.EReportingApiModels;
-using Supervisor100.Models.Exceptions;
 using Supervisor100.DorneNo;
 using Supervisor100.Services.DorneNo.EReporting;
 using Supervisor100.Utils;
-using static Supervisor100.DorneNo.NetMessage.ENotifCommand;
 
 namespace Supervisor100.Services.DorneNo.EReporting;
 

@@ -1,5 +1,4 @@
 using Supervisor100.Models.Common;
-using Supervisor100.Models.Exceptions;
 using Supervisor100.Models.DorneNoModels;
 using Supervisor100.Services.DorneNo.Api;
 using Supervisor100.DorneNo;

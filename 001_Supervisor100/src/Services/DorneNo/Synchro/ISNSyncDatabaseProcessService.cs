@@ -1,7 +1,5 @@
 using Supervisor100.Configuration.TaskErrorPolicy;
-using Supervisor100.Database.SqlDatabase;
 using Supervisor100.Models.Common;
-using Supervisor100.Models.Exceptions;
 using Supervisor100.Models.DorneNoModels;
 using Supervisor100.Models.SynchroModels.SyncModels;
 using Supervisor100.Supervisor;
