@@ -6,6 +6,7 @@ using Supervisor100.Configuration;
 using Supervisor100.Exceptions;
 using Supervisor100Configuration.Extensions;
 using Supervisor100.Factories;
+using Supervisor100.Models.Sage100NotificationQueueModels;
 using Supervisor100.Models.TalteTixModels;
 using Supervisor100.Services;
 using Supervisor100.Services.Cache;
@@ -162,6 +163,7 @@ namespace Supervisor100.Services.SXP
         }
         private async Task SendSyncNotificationAsync(string database, string notification, string parameters)
         {
+            await _sqlQueryService.AddNotificationQueueAsync(database, new Sage100SqlNotificationQueue { NotifId = notification, Parameters = parameters });
         }
         /// <summary>
         /// The message is framed by blank and dashed lines so it stands out in the log.

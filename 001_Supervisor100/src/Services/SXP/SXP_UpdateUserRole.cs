@@ -4,6 +4,7 @@ using Supervisor100.Configuration;
 using Supervisor100.Exceptions;
 using Supervisor100Configuration.Extensions;
 using Supervisor100.Factories;
+using Supervisor100.Models.Sage100NotificationQueueModels;
 using Supervisor100.Models.TalteTixModels;
 using Supervisor100.Services;
 using Supervisor100.Services.Cache;
@@ -316,6 +317,7 @@ namespace Supervisor100.Services.SXP
 
         private async Task SendSyncNotificationAsync(string database, string notification, string parameters)
         {
+            await _sqlQueryService.AddNotificationQueueAsync(database, new Sage100SqlNotificationQueue { NotifId = notification, Parameters = parameters });
         }
 
         public void WriteLogInfo(string log)
