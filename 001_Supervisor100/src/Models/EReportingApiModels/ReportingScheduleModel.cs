@@ -118,6 +118,10 @@ public class LastRunConverter : JsonConverter<ReportingScheduleLastRunModel?>
         if (reader.TokenType == JsonToken.Null)
             return null;
 
+        // A reader that parses dates gives an ISO timestamp as a date token.
+        if (reader.Value is DateTime date)
+            return new ReportingScheduleLastRunModel { CompletedAt = date };
+
         // If it's a string, convert to CompletedAt
         if (reader.TokenType == JsonToken.String)
         {

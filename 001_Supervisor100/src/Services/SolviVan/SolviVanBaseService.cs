@@ -19,10 +19,10 @@ namespace Supervisor100.Services.SolviVan
     /// </summary>
     public abstract class SolviVanBaseService : ISolviVanService
     {
-        private static readonly ConcurrentDictionary<string, SemaphoreSlim> _gates = new();
-        private static readonly ConcurrentDictionary<string, DateTimeOffset> _nextRegularRefresh = new();
-        private static readonly ConcurrentDictionary<string, string> _unsavedRefreshTokens = new();
-        private static readonly ConcurrentDictionary<string, (string refreshToken, DateTimeOffset nextCheck)> _reauthenticationRequired = new();
+        private readonly ConcurrentDictionary<string, SemaphoreSlim> _gates = new();
+        private readonly ConcurrentDictionary<string, DateTimeOffset> _nextRegularRefresh = new();
+        private readonly ConcurrentDictionary<string, string> _unsavedRefreshTokens = new();
+        private readonly ConcurrentDictionary<string, (string refreshToken, DateTimeOffset nextCheck)> _reauthenticationRequired = new();
 
         private readonly ILogger<SolviVanBaseService> _logger;
         private readonly IHttpClientFactory _httpClientFactory;
@@ -223,16 +223,16 @@ namespace Supervisor100.Services.SolviVan
         }
 
         /// <summary>
-        /// Time before the next regular refresh: the token's lifetime within the bounds of the
-        /// options, or the fallback delay when the service gives no positive lifetime.
+        /// Time before the next regular refresh: until the token goes stale, within the bounds of
+        /// the options, or the fallback delay when the service gives no positive lifetime.
         /// </summary>
         private TimeSpan RateLimitDelay(OAuthTokenResponse token)
         {
             if (token.ExpiresIn is not > 0)
                 return _options.RateLimitFallbackDelay;
-            var lifetime = TimeSpan.FromSeconds(token.ExpiresIn.Value);
-            var untilExpiry = _handler.ReadJwtToken(token.AccessToken).ValidTo - Now.UtcDateTime;
-            var delay = untilExpiry < lifetime ? untilExpiry : lifetime;
+            var expiry = _handler.ReadJwtToken(token.AccessToken).ValidTo;
+            var lifetime = Now.UtcDateTime.AddSeconds(token.ExpiresIn.Value);
+            var delay = (expiry < lifetime ? expiry : lifetime) - _options.AccessTokenRefreshAdvance - Now.UtcDateTime;
             if (delay > _options.RateLimitMaximumDelay)
                 return _options.RateLimitMaximumDelay;
             return delay < _options.RateLimitMinimumDelay ? _options.RateLimitMinimumDelay : delay;

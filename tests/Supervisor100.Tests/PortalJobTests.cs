@@ -1,0 +1,52 @@
+using Microsoft.Extensions.DependencyInjection;
+using Supervisor100.Models.Common;
+using Supervisor100.Services;
+using Supervisor100Configuration.Extensions;
+using Xunit;
+
+namespace Supervisor100.Tests;
+
+[Collection("stand-in")]
+public class PortalJobTests(StandInFixture fixture)
+{
+    private async Task<List<string?>> NotificationsAsync(string mail) =>
+        (await fixture.QueryAsync($"SELECT NQ_NOTIFID FROM NOTIFICATIONQUEUE WHERE NQ_PARAMETERS LIKE '%{mail}%' ORDER BY NQ_ORDER")).Select(r => (string?)r[0]).ToList();
+
+    [Fact]
+    public async Task UnlinkUserDeletesThePortalUserAndUpdatesTheProtectionRow()
+    {
+        Assert.Null(await fixture.RunTaskAsync("Sup.Sxp.Sync.UnlinkUser", "{\"mailToUnlink\": \"anne.martin@demo.example\"}"));
+
+        var state = await fixture.StandInStateAsync();
+        Assert.DoesNotContain(state["businesses"]![0]!["users"]!.AsArray(), u => (string?)u!["email"] == "anne.martin@demo.example");
+        Assert.Equal([4, (short)0], (await fixture.QueryAsync("SELECT PROT_INVITATIONSXP, PROT_COPILOT FROM PROTECTION WHERE PROT_EMAIL = 'anne.martin@demo.example'"))[0]);
+        Assert.Equal(["Sup.Sxp.Sync.UnlinkUser.Succeed"], await NotificationsAsync("anne.martin@demo.example"));
+
+        // The rotated refresh token of the sign-in service is the one stored, crypted.
+        var sql = fixture.Host.Services.GetRequiredService<ISqlQueryService>();
+        string? stored = (await sql.GetSettingsCryptedAsync(fixture.Database, "SysMod.P10")).ToUnsecureString();
+        Assert.Equal((string?)state["signIn"]!["refreshTokens"]![0], stored);
+        Assert.NotEqual("rt-demo-initial", stored);
+    }
+
+    [Fact]
+    public async Task UnlinkOfAnUnknownMailFailsWithTheFailedNotification()
+    {
+        Assert.Equal((short)CommonTaskStatusEvent.Failed, await fixture.RunTaskAsync("Sup.Sxp.Sync.UnlinkUser", "{\"mailToUnlink\": \"nobody@demo.example\"}"));
+
+        Assert.Equal(["Sup.Sxp.Sync.UnlinkUser.Failed"], await NotificationsAsync("nobody@demo.example"));
+    }
+
+    [Fact]
+    public async Task UpdateRoleSendsThePermissionDifferenceByBaseName()
+    {
+        string parameters = "{\"Permissions\": \"[{\\\"Name\\\":\\\"Sales_Write\\\"},{\\\"Name\\\":\\\"Purchases_All\\\"},{\\\"Name\\\":\\\"Banking_Read\\\"}]\", \"UserMail\": \"claire.roux@demo.example\", \"TypeBase\": \"SXP\"}";
+
+        Assert.Null(await fixture.RunTaskAsync("Sup.Sxp.Sync.UpdateRole", parameters));
+
+        var permissions = (await fixture.StandInStateAsync())["rolePermissions"]!["tn-0001/Comptable"]!.AsArray().Select(p => (string?)p).Order();
+        Assert.Equal(["Banking_Read", "Purchases_All", "Sales_Write"], permissions);
+        Assert.Equal((short)0, (await fixture.QueryAsync("SELECT PROT_UPDATEFLAG FROM PROTECTION WHERE PROT_EMAIL = 'claire.roux@demo.example'"))[0][0]);
+        Assert.Equal(["Sup.Sxp.Sync.RoleUpdate.Succeed"], await NotificationsAsync("claire.roux@demo.example"));
+    }
+}
