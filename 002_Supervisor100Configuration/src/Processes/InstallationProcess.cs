@@ -5,6 +5,7 @@ using System.Diagnostics;
 using System.Runtime.InteropServices;
 using System.Security;
 using System.Security.Principal;
+using System.ServiceProcess;
 using System.Text;
 using Microsoft.Win32;
 using Supervisor100Configuration.Constants;
@@ -82,7 +83,22 @@ public class InstallationProcess : IProcess
             throw new UnauthorizedAccessException("Le programme doit être lancé en mode administrateur.");
     }
 
-    private static void StopService() => RunSc(["stop", ServiceConstants.ServiceName], ERROR_SERVICE_DOES_NOT_EXIST, ERROR_SERVICE_NOT_ACTIVE);
+    /// <summary>
+    /// Asks the service to stop, then waits until it is stopped or does not exist; past the wait the
+    /// step fails.
+    /// </summary>
+    private static void StopService()
+    {
+        RunSc(["stop", ServiceConstants.ServiceName], ERROR_SERVICE_DOES_NOT_EXIST, ERROR_SERVICE_NOT_ACTIVE);
+        using var service = new ServiceController(ServiceConstants.ServiceName);
+        try
+        {
+            service.WaitForStatus(ServiceControllerStatus.Stopped, TimeSpan.FromSeconds(60));
+        }
+        catch (InvalidOperationException ex) when (ex.InnerException is Win32Exception { NativeErrorCode: ERROR_SERVICE_DOES_NOT_EXIST })
+        {
+        }
+    }
 
     private static void DeleteService() => RunSc(["delete", ServiceConstants.ServiceName], ERROR_SERVICE_DOES_NOT_EXIST);
 
