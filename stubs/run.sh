@@ -1,12 +1,12 @@
 #!/usr/bin/env bash
-# Stand-in run: starts PostgreSQL with the stand-in company database, the stand-in services on
-# 127.0.0.1:5100, and the service pointed at them by settings (environment variables).
+# Stand-in run: starts PostgreSQL with the stand-in company database made afresh, the stand-in
+# services on 127.0.0.1:5100, and the service pointed at them by settings (environment variables).
 set -euo pipefail
 root=$(cd "$(dirname "$0")/.." && pwd)
 export SETTINGS_SECRET=${SETTINGS_SECRET:-stand-in-secret} PGPASSWORD=${PGPASSWORD:-postgres}
 url=http://127.0.0.1:5100
 
-"$root/stubs/db/start-db.sh"
+FRESH=1 "$root/stubs/db/start-db.sh"
 dotnet build "$root/Supervisor100.slnx" -v q -nologo >/dev/null
 dotnet "$root/stubs/StandIn/bin/Debug/net8.0/StandIn.dll" "$root/stubs/StandIn/seed.json" "$url" &
 trap 'kill $!' EXIT

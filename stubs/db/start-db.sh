@@ -2,7 +2,8 @@
 # Starts the local PostgreSQL that stands in for the company databases' server, and creates the
 # catalogue view and the sample company database when they are missing.
 # Usage: stubs/db/start-db.sh [database] (default demo_company); the settings secret comes from
-# SETTINGS_SECRET and the postgres password from PGPASSWORD.
+# SETTINGS_SECRET and the postgres password from PGPASSWORD. With FRESH=1 the company database is
+# made afresh from the sample.
 set -euo pipefail
 here=$(cd "$(dirname "$0")" && pwd)
 database=${1:-demo_company}
@@ -21,6 +22,7 @@ su postgres -c "psql -qc \"ALTER USER postgres PASSWORD '$PGPASSWORD'\"" >/dev/n
 
 psql_at() { psql -h 127.0.0.1 -U postgres -v ON_ERROR_STOP=1 -q "$@"; }
 PGOPTIONS="-c client_min_messages=warning" psql_at -d postgres -f "$here/catalog.sql"
+if [ -n "${FRESH:-}" ]; then psql_at -d postgres -c "DROP DATABASE IF EXISTS \"$database\" WITH (FORCE)"; fi
 if [ -z "$(psql_at -d postgres -tAc "SELECT 1 FROM pg_database WHERE datname = '$database'")" ]; then
     psql_at -d postgres -c "CREATE DATABASE \"$database\""
     psql_at -d "$database" -f "$here/schema.sql"

@@ -1,8 +1,11 @@
+using System.IdentityModel.Tokens.Jwt;
 using System.Text;
 using Microsoft.Extensions.DependencyInjection;
 using Newtonsoft.Json;
+using Supervisor100.Caches;
 using Supervisor100.Models.Common;
 using Supervisor100.Services.DorneNoAPi;
+using Supervisor100.Services.SolviVan;
 using Xunit;
 
 namespace Supervisor100.Tests;
@@ -49,5 +52,17 @@ public class InvoiceJobTests(StandInFixture fixture)
         Assert.Equal(0, row[0]);
         Assert.Contains("FA0003.pdf", (string?)row[1]);
         Assert.DoesNotContain((await fixture.StandInStateAsync())["invoices"]!.AsArray(), i => (string?)i!["erpKey"] == "FA0003");
+    }
+
+    [Fact]
+    public async Task QueryAnsweredWithAnErrorFailsTheTask()
+    {
+        // A token the network never issued: the query is answered 401.
+        string unknown = new JwtSecurityTokenHandler().WriteToken(new JwtSecurityToken(expires: DateTime.UtcNow.AddHours(1)));
+        fixture.Host.Services.GetRequiredService<TokensCache>().Set("AuthUserToken_" + fixture.Database, unknown);
+
+        Assert.Equal((short)CommonTaskStatusEvent.Failed, await fixture.RunTaskAsync("Sup.SN.Sync.QueryInvoices", null));
+
+        await fixture.Host.Services.GetRequiredService<SolviVanUserService>().GetAccessTokenAsync(fixture.Database, true);
     }
 }

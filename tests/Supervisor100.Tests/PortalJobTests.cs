@@ -44,8 +44,11 @@ public class PortalJobTests(StandInFixture fixture)
 
         Assert.Null(await fixture.RunTaskAsync("Sup.Sxp.Sync.UpdateRole", parameters));
 
-        var permissions = (await fixture.StandInStateAsync())["rolePermissions"]!["tn-0001/Comptable"]!.AsArray().Select(p => (string?)p).Order();
-        Assert.Equal(["Banking_Read", "Purchases_All", "Sales_Write"], permissions);
+        var state = await fixture.StandInStateAsync();
+        var patch = state["rolePatches"]!.AsArray().Single()!;
+        Assert.Equal(["Reports_Read", "Sales_Read"], patch["remove"]!.AsArray().Select(p => (string?)p!["name"]).Order());
+        Assert.Equal(["Banking_Read", "Sales_Write"], patch["add"]!.AsArray().Select(p => (string?)p!["name"]).Order());
+        Assert.Equal(["Banking_Read", "Purchases_All", "Sales_Write"], state["rolePermissions"]!["tn-0001/Comptable"]!.AsArray().Select(p => (string?)p).Order());
         Assert.Equal((short)0, (await fixture.QueryAsync("SELECT PROT_UPDATEFLAG FROM PROTECTION WHERE PROT_EMAIL = 'claire.roux@demo.example'"))[0][0]);
         Assert.Equal(["Sup.Sxp.Sync.RoleUpdate.Succeed"], await NotificationsAsync("claire.roux@demo.example"));
     }

@@ -39,7 +39,7 @@ public sealed class StandInFixture : IAsyncLifetime
         await ExecuteAsync("postgres", $"CREATE DATABASE {Database}; CREATE DATABASE {Catalog}");
         await ExecuteAsync(Database, File.ReadAllText(Path.Combine(db, "schema.sql")));
         await ExecuteAsync(Database, File.ReadAllText(Path.Combine(db, "sample.sql")), $";Options=-c stub.secret={Secret}");
-        await ExecuteAsync(Catalog, $"CREATE SCHEMA sys; CREATE VIEW sys.databases AS SELECT '{Database}'::varchar AS name, 5 AS database_id");
+        await ExecuteAsync(Catalog, File.ReadAllText(Path.Combine(db, "catalog.sql")) + $"DROP VIEW sys.databases; CREATE VIEW sys.databases AS SELECT '{Database}'::varchar AS name, 5 AS database_id");
 
         var listener = new TcpListener(IPAddress.Loopback, 0);
         listener.Start();

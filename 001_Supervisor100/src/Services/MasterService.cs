@@ -110,7 +110,8 @@ public class MasterService : IMasterService
                 await services.GetRequiredService<ISNSendingDocumentService>().PostDocumentAsync(database, documents);
                 break;
             case "Sup.SN.Sync.QueryInvoices":
-                var invoices = await services.GetRequiredService<ISNApiService>().QueryInvoices(database);
+                var invoices = await services.GetRequiredService<ISNApiService>().QueryInvoices(database)
+                    ?? throw new InvalidOperationException("The network answered the invoice query with an error.");
                 _logger.LogInformation("Invoices of {Database} : {Invoices}", database, JsonConvert.SerializeObject(invoices));
                 break;
             default:

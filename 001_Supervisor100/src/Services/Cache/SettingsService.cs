@@ -25,7 +25,8 @@ namespace Supervisor100.Services.Cache
             if (_settings.TryGetValue((database, key), out var value))
                 return value;
             value = await _sqlQueryService.GetSettingsAsync(database, key);
-            _settings[(database, key)] = value;
+            if (value != null)
+                _settings[(database, key)] = value;
             return value;
         }
 
@@ -37,7 +38,8 @@ namespace Supervisor100.Services.Cache
             if (!force && _settingsCrypted.TryGetValue((database, key), out var value))
                 return value;
             value = await _sqlQueryService.GetSettingsCryptedAsync(database, key);
-            _settingsCrypted[(database, key)] = value;
+            if (value != null)
+                _settingsCrypted[(database, key)] = value;
             return value;
         }
 
