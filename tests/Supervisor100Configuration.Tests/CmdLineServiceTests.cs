@@ -36,9 +36,12 @@ public class CmdLineServiceTests : IDisposable
     }
 
     [Fact]
-    public void InstallWithoutFileIsInvalid()
+    public void InstallWithoutFileIsInvalidAndTheLogMasksThePassword()
     {
-        Assert.Equal("InvalidParameters", RunAndReadLog("--install")[0]);
+        var log = RunAndReadLog("--install", "--option0", "s3cret");
+
+        Assert.Equal("InvalidParameters", log[0]);
+        Assert.Equal("Invalid parameters : --install --option0 ****", log[2]);
     }
 
     [Theory]

@@ -66,9 +66,10 @@ public static class CmdLineService
             return;
         }
 
-        // Reached only when no parameter class parsed; the whole argument list is logged.
+        // Reached only when no parameter class parsed; the argument list is logged with the value
+        // of the hidden password option masked.
         LogUtility.CreateLog(Constants.ProcessConstants.Process_InvalidParameters,
-            "Invalid parameters : "+ string.Join(" ",args));
+            "Invalid parameters : "+ string.Join(" ",args.Select((a, i) => i > 0 && args[i - 1] == "--option0" ? "****" : a.StartsWith("--option0=") ? "--option0=****" : a)));
     }
 
 

@@ -120,7 +120,7 @@ public class UserServiceProcess : IProcess
     private void CreateUser(DirectoryEntries users, string description)
     {
         Console.WriteLine("L'utilisateur n'existe pas. Création de l'utilisateur...");
-        var superUser = users.Add(ServiceConstants.UserSupervisor100, "User");
+        using var superUser = users.Add(ServiceConstants.UserSupervisor100, "User");
         superUser.Invoke("SetPassword", _password.ToUnsecureString());
         superUser.Properties["Description"].Add(description);
         // Adds 0x10000 to UserFlags, which is the ADSI "password never expires" flag.
@@ -144,7 +144,7 @@ public class UserServiceProcess : IProcess
             {
                 string profileBasePath = Directory.GetParent(profilePath)?.FullName ?? string.Empty;
                 // Vérifie si le chemin actuel ne correspond PAS à <RacineProfil>\<UserName>\...
-                if (!profilePath.Contains(Path.Combine(profileBasePath, user.Name), StringComparison.OrdinalIgnoreCase))
+                if (!(profilePath + Path.DirectorySeparatorChar).Contains(Path.Combine(profileBasePath, user.Name) + Path.DirectorySeparatorChar, StringComparison.OrdinalIgnoreCase))
                 {
                     DeleteUserAndCleanup(user, users);
                     return true;
