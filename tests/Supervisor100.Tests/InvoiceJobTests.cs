@@ -39,6 +39,7 @@ public class InvoiceJobTests(StandInFixture fixture)
         var invoices = await fixture.Host.Services.GetRequiredService<ISNApiService>().QueryInvoices(fixture.Database);
         Assert.Equal(["FA0001", "FA0002"], invoices.Select(i => i.ErpKey).Order());
         Assert.All(invoices, i => Assert.Equal("380", i.InvoiceTypeCode));
+        Assert.Equal(["FA0002"], (await fixture.Host.Services.GetRequiredService<ISNApiService>().QueryInvoices(fixture.Database, "FA0002")).Select(i => i.ErpKey));
     }
 
     [Fact]

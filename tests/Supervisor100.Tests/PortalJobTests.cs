@@ -1,4 +1,5 @@
 using Microsoft.Extensions.DependencyInjection;
+using Newtonsoft.Json;
 using Supervisor100.Models.Common;
 using Supervisor100.Services;
 using Supervisor100Configuration.Extensions;
@@ -51,5 +52,28 @@ public class PortalJobTests(StandInFixture fixture)
         Assert.Equal(["Banking_Read", "Purchases_All", "Sales_Write"], state["rolePermissions"]!["tn-0001/Comptable"]!.AsArray().Select(p => (string?)p).Order());
         Assert.Equal((short)0, (await fixture.QueryAsync("SELECT PROT_UPDATEFLAG FROM PROTECTION WHERE PROT_EMAIL = 'claire.roux@demo.example'"))[0][0]);
         Assert.Equal(["Sup.Sxp.Sync.RoleUpdate.Succeed"], await NotificationsAsync("claire.roux@demo.example"));
+    }
+
+    [Fact]
+    public async Task UpdateRoleFailsClearlyWhenTheRoleOrTheBusinessCannotBeRead()
+    {
+        string Parameters(string mail) => JsonConvert.SerializeObject(new { Permissions = "[{\"Name\":\"Sales_Write\"}]", UserMail = mail, TypeBase = "SXP" });
+
+        // A role the portal does not know: its permissions are answered 404.
+        await fixture.ExecuteAsync(fixture.Database, "INSERT INTO PROTECTION (PROT_EMAIL, PROT_ROLESXP, PROT_INVITATIONSXP, PROT_COPILOT, PROT_UPDATEFLAG) VALUES ('denis.roy@demo.example', 'Inconnu', 3, 1, 1)");
+        Assert.Equal((short)CommonTaskStatusEvent.Failed, await fixture.RunTaskAsync("Sup.Sxp.Sync.UpdateRole", Parameters("denis.roy@demo.example")));
+        Assert.Equal("Permissions of SXP role Inconnu could not be read.", Assert.IsType<InvalidOperationException>(fixture.LastError()).Message);
+
+        // A business id the portal does not know (the dataset id): the business lookup fails.
+        await fixture.ExecuteAsync(fixture.Database, "UPDATE SETTINGS SET ST_KEY = 'Test.P2' WHERE ST_KEY = 'SysMod.P2'; INSERT INTO SETTINGS (ST_KEY, ST_VALUE) SELECT 'SysMod.P2', ST_VALUE FROM SETTINGS WHERE ST_KEY = 'SysMod.P20'");
+        try
+        {
+            Assert.Equal((short)CommonTaskStatusEvent.Failed, await fixture.RunTaskAsync("Sup.Sxp.Sync.UpdateRole", Parameters("claire.roux@demo.example")));
+            Assert.IsType<InvalidOperationException>(fixture.LastError());
+        }
+        finally
+        {
+            await fixture.ExecuteAsync(fixture.Database, "DELETE FROM SETTINGS WHERE ST_KEY = 'SysMod.P2'; UPDATE SETTINGS SET ST_KEY = 'SysMod.P2' WHERE ST_KEY = 'Test.P2'");
+        }
     }
 }

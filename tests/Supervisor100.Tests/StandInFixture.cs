@@ -4,6 +4,7 @@ using System.Text.Json.Nodes;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.Hosting;
+using Microsoft.Extensions.Logging;
 using Npgsql;
 using Xunit;
 
@@ -48,7 +49,7 @@ public sealed class StandInFixture : IAsyncLifetime
         _standIn = StandIn.StandInServer.Build(Path.Combine(RepoRoot(), "stubs", "StandIn", "seed.json"), Url);
         await _standIn.StartAsync();
 
-        Host = Program.CreateHostBuilder([]).ConfigureAppConfiguration(c => c.AddInMemoryCollection(Settings(Url, Catalog))).Build();
+        Host = Program.CreateHostBuilder([]).ConfigureAppConfiguration(c => c.AddInMemoryCollection(Settings(Url, Catalog))).ConfigureLogging(l => l.AddFakeLogging()).Build();
         await Host.StartAsync();
     }
 
@@ -122,6 +123,8 @@ public sealed class StandInFixture : IAsyncLifetime
     }
 
     public async Task<short?> RunTaskAsync(string taskId, string? parameters) => await WaitAsync(await QueueAsync(taskId, parameters));
+
+    public Exception? LastError() => Host.Services.GetFakeLogCollector().GetSnapshot().Last(r => r.Exception != null).Exception;
 
     public async Task<JsonNode> StandInStateAsync()
     {

@@ -40,20 +40,20 @@ namespace Supervisor100.Services.DorneNoAPi
 
         /// <summary>
         /// Returns null on any non-success status, so callers must tell a failed call apart from an
-        /// empty list. The filter argument is not used in the request.
+        /// empty list. A filter is sent as the "filter" query parameter.
         /// </summary>
         public async Task<List<InvoiceModel>> QueryInvoices(string database, string filter = null)
         {
-            var endpoint = "/api/v1/Invoices/query";
+            var endpoint = "/api/v1/Invoices/query" + (filter == null ? "" : "?filter=" + Uri.EscapeDataString(filter));
             // The named client is expected to carry the base address, since the endpoint here is a
             // relative path.
             var client = _httpClientFactory.CreateClient("DorneNoApi");
 
             // Headers go on this request rather than on the shared client, so concurrent calls for
             // different databases keep their own tokens.
-            var request = new HttpRequestMessage(HttpMethod.Get, endpoint);
+            using var request = new HttpRequestMessage(HttpMethod.Get, endpoint);
             await SetRequestHeadersDefault(database, request);
-            var response = await client.SendAsync(request);
+            using var response = await client.SendAsync(request);
 
             if (response.IsSuccessStatusCode)
             {

@@ -40,7 +40,7 @@ namespace Supervisor100.Services.SXP
         public async Task UnlinkUser(string database, string filter = null)
         {
             var businessId = await _sqlQueryService.GetSettingsCryptedAsync(database, "SysMod.P2");
-            var parameterBody = JsonConvert.DeserializeObject<ParameterBody>(await _sqlQueryService.GetTaskQueueParameters(database, "Sup.Sxp.Sync.UnlinkUser"));
+            var parameterBody = JsonConvert.DeserializeObject<ParameterBody>(await _sqlQueryService.GetTaskQueueParameters(database, "Sup.Sxp.Sync.UnlinkUser") ?? "");
             if (parameterBody == null)
             {
                 throw new InvalidOperationException("Task queue parameters are missing.");
@@ -60,8 +60,8 @@ namespace Supervisor100.Services.SXP
             // each repeated DELETE is sent as the same request rather than a new one.
             var idempotency = Guid.NewGuid().ToString();
             // The loop allows up to 1200 minutes (20 hours) of polling; at 2 seconds per Accepted
-            // reply that is at most about 36,000 DELETE attempts before the method returns without
-            // throwing or recording any outcome.
+            // reply that is at most about 36,000 DELETE attempts before the method throws, the
+            // removal still pending.
             var maxTime = DateTime.UtcNow.AddMinutes(1200);
             while (DateTime.UtcNow < maxTime)
             {
@@ -79,7 +79,7 @@ namespace Supervisor100.Services.SXP
                         await _sqlQueryService.UpdateUserInvitation(database, mailToUnlink, 4, 0);
                         await SendSyncNotificationAsync(database, "Sup.Sxp.Sync.UnlinkUser.Succeed", mailToUnlink);
                         WriteLogInfo("Unlink user " + mailToUnlink);
-                        break;
+                        return;
                     }
                     else if (response.StatusCode == HttpStatusCode.Accepted)
                     {
@@ -112,6 +112,7 @@ namespace Supervisor100.Services.SXP
                     throw new SxpErrorException("Error trying to unlink user " + mailToUnlink + " in UnlinkUser.");
                 }
             }
+            throw new SxpErrorException("Unlink of user " + mailToUnlink + " still pending after 1200 minutes.");
 
         }
         public async Task<string> GetUserIdFromBusinessUsers(string database, string businessId, string userEmail, string filter = null)

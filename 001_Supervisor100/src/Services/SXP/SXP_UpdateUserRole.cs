@@ -78,9 +78,9 @@ namespace Supervisor100.Services.SXP
 
                 string taskQueueParameters = await _sqlQueryService.GetTaskQueueParameters(database, "Sup.Sxp.Sync.UpdateRole");
 
-                var permissionsAsk = JsonConvert.DeserializeObject<PermissionsPayload>(taskQueueParameters);
+                var permissionsAsk = JsonConvert.DeserializeObject<PermissionsPayload>(taskQueueParameters ?? "");
 
-                var permissionsUpdate = JsonConvert.DeserializeObject<List<Permission>>(permissionsAsk.Permissions);
+                var permissionsUpdate = permissionsAsk?.Permissions == null ? null : JsonConvert.DeserializeObject<List<Permission>>(permissionsAsk.Permissions);
                 // remove all copilot "Sage100FR_Copilot_All"
                 permissionsUpdate?.RemoveAll(p => p.Name == "Sage100FR_Copilot_All");
 
@@ -103,8 +103,13 @@ namespace Supervisor100.Services.SXP
                     throw new InvalidOperationException($"SXP role Name not found in database cpta for user {userMail}.");
                 }
                 // copilot is null when the business lookup failed or has no product instance with
-                // code "sage100FR"; copilot.TenantId then throws NullReferenceException.
-                var userSxpRoles = await GetSxpRoleUSer(database, copilot.TenantId, scxpRoleName);
+                // code "sage100FR"; without its tenant the role can't be read.
+                if (copilot == null)
+                {
+                    throw new InvalidOperationException("No sage100FR product instance found for the business.");
+                }
+                var userSxpRoles = await GetSxpRoleUSer(database, copilot.TenantId, scxpRoleName)
+                    ?? throw new InvalidOperationException($"Permissions of SXP role {scxpRoleName} could not be read.");
                 var payload = new List<object>();
                 var payload_remove = new List<object>();
 
@@ -226,8 +231,8 @@ namespace Supervisor100.Services.SXP
 
             var maxTime = DateTime.UtcNow.Add(timeout);
             // The same PATCH is re-sent until the service answers 204, with a 2 second pause after
-            // each 202. The loop ends on success, on an exception, or when the time limit passes.
-            // If the limit passes, the method returns without recording anything or throwing.
+            // each 202. The loop ends on success, on an exception, or when the time limit passes;
+            // then the change is still pending and the method throws.
             while (DateTime.UtcNow < maxTime)
             {
                 HttpRequestMessage request = new HttpRequestMessage(HttpMethod.Patch, urlInvoices);
@@ -245,7 +250,7 @@ namespace Supervisor100.Services.SXP
                         WriteLogInfo($"Update role {roleName} for {userEmail} succeeded");
                         await _sqlQueryService.UpdateUserFlag(database, userEmail, typeBase);
                         await SendSyncNotificationAsync(database, "Sup.Sxp.Sync.RoleUpdate.Succeed", userEmail);
-                        break;
+                        return;
                     }
                     else if (response.StatusCode == HttpStatusCode.Accepted)
                     {
@@ -273,6 +278,7 @@ namespace Supervisor100.Services.SXP
                     throw new SxpErrorException("Erreur principale send PATCH user role : " + responseContent);
                 }
             }
+            throw new SxpErrorException($"Update role {roleName} for {userEmail} still pending after {timeout}.");
 
 
         }
