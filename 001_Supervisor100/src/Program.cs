@@ -59,7 +59,7 @@ public class Program
         services.AddSingleton<SolviVanUserService>();
         services.AddSingleton<ISolviVanFactory, SolviVanFactory>();
         services.AddTransient<IPolicyAuthorizationService, PolicyAuthorizationService>();
-        services.AddTransient<ISXP_UnlinkUser, SXP_UnlinkUSer>();
+        services.AddTransient<ISXP_UnlinkUser, SXP_UnlinkUser>();
         services.AddTransient<ISXP_UpdateUserRole, SXP_UpdateUserRole>();
         services.AddTransient<ISNApiService, SNApiService>();
         services.AddTransient<ISNErpSyncApiService, SNErpSyncApiService>();

@@ -18,16 +18,16 @@ using System.Text.Json;
 
 namespace Supervisor100.Services.SXP
 {
-    public class SXP_UnlinkUSer : ISXP_UnlinkUser
+    public class SXP_UnlinkUser : ISXP_UnlinkUser
     {
-        private readonly ILogger<SXP_UnlinkUSer> _logger;
+        private readonly ILogger<SXP_UnlinkUser> _logger;
         private readonly ISqlQueryService _sqlQueryService;
         private readonly IApisConfiguration _apisConfiguration;
         private readonly IHttpClientFactory _httpClientFactory;
         private readonly ISolviVanFactory _solviVanFactory;
         private readonly ISettingsService _settingsService;
         private readonly IPolicyAuthorizationService _policyAuthorizationService;
-        public SXP_UnlinkUSer(ILogger<SXP_UnlinkUSer> logger, ISqlQueryService sqlQueryService, IApisConfiguration apisConfiguration, IHttpClientFactory httpClientFactory, ISolviVanFactory solviVanFactory, ISettingsService settingsService, IPolicyAuthorizationService policyAuthorizationService)
+        public SXP_UnlinkUser(ILogger<SXP_UnlinkUser> logger, ISqlQueryService sqlQueryService, IApisConfiguration apisConfiguration, IHttpClientFactory httpClientFactory, ISolviVanFactory solviVanFactory, ISettingsService settingsService, IPolicyAuthorizationService policyAuthorizationService)
         {
             _logger = logger;
             _sqlQueryService = sqlQueryService;

@@ -108,7 +108,7 @@ namespace Supervisor100.Services.SXP
                 {
                     throw new InvalidOperationException("No sage100FR product instance found for the business.");
                 }
-                var userSxpRoles = await GetSxpRoleUSer(database, copilot.TenantId, scxpRoleName)
+                var userSxpRoles = await GetSxpRoleUser(database, copilot.TenantId, scxpRoleName)
                     ?? throw new InvalidOperationException($"Permissions of SXP role {scxpRoleName} could not be read.");
                 var payload = new List<object>();
                 var payload_remove = new List<object>();
@@ -158,7 +158,7 @@ namespace Supervisor100.Services.SXP
                 // Distinct compares the anonymous objects by value, so a name repeated in the
                 // input is sent once.
                 var payload_ = new { add = payload.Distinct().ToList(), remove = payload_remove.Distinct().ToList() };
-                await SendUpdateSxpRoleUSer(database, payload_, copilot.TenantId, scxpRoleName, typeBase, userMail);
+                await SendUpdateSxpRoleUser(database, payload_, copilot.TenantId, scxpRoleName, typeBase, userMail);
 
             }
             catch (Exception ex)
@@ -185,7 +185,7 @@ namespace Supervisor100.Services.SXP
         /// Reads one page of up to 500 permissions for the role. It returns null on a non-success
         /// status, and on a parse error it logs the body and rethrows.
         /// </summary>
-        public async Task<List<UserRole>> GetSxpRoleUSer(string database, string TenantId, string roleName, string? filter = null)
+        public async Task<List<UserRole>> GetSxpRoleUser(string database, string TenantId, string roleName, string? filter = null)
         {
             var httpClient = _httpClientFactory.CreateClient("TalteTix");
             int pageSize = 500;
@@ -215,7 +215,7 @@ namespace Supervisor100.Services.SXP
             return null;
 
         }
-        public async Task SendUpdateSxpRoleUSer(string database, object permissionsUpdate, string TenantId, string roleName, string? typeBase, string userEmail)
+        public async Task SendUpdateSxpRoleUser(string database, object permissionsUpdate, string TenantId, string roleName, string? typeBase, string userEmail)
         {
             var httpClient = _httpClientFactory.CreateClient("TalteTix");
             string urlInvoices = $"/bridge/v1/tenants/{TenantId}/roles/{roleName}/permissions";
