@@ -15,7 +15,7 @@ using Supervisor100.Services.DigitalNetwork.FirstVersion;
 using Supervisor100.Services.DigitalNetwork.SendingDocuments;
 using Supervisor100.Services.DorneNo.Api;
 using Supervisor100.Services.DorneNo.Synchro;
-using Supervisor100.Services.DorneNoAPi;
+using Supervisor100.Services.DorneNoApi;
 using Supervisor100.Services.SolviVan;
 using Supervisor100.Services.SXP;
 using Supervisor100Configuration.Extensions;

@@ -4,7 +4,7 @@ using Microsoft.Extensions.DependencyInjection;
 using Newtonsoft.Json;
 using Supervisor100.Caches;
 using Supervisor100.Models.Common;
-using Supervisor100.Services.DorneNoAPi;
+using Supervisor100.Services.DorneNoApi;
 using Supervisor100.Services.SolviVan;
 using Xunit;
 

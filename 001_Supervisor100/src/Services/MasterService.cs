@@ -6,7 +6,7 @@ using Supervisor100.Logging;
 using Supervisor100.Models.Common;
 using Supervisor100.Models.Sage100Models;
 using Supervisor100.Services.DigitalNetwork.SendingDocuments;
-using Supervisor100.Services.DorneNoAPi;
+using Supervisor100.Services.DorneNoApi;
 using Supervisor100.Services.SXP;
 
 namespace Supervisor100.Services;

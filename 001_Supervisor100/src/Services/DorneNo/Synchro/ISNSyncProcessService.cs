@@ -3,7 +3,7 @@ using Supervisor100.Models.Common;
 using Supervisor100.Models.DorneNoModels;
 using Supervisor100.Models.SynchroModels;
 using Supervisor100.Models.SynchroModels.SyncModels;
-using Supervisor100.Services.DorneNoAPi;
+using Supervisor100.Services.DorneNoApi;
 using Supervisor100.Supervisor;
 using Supervisor100.Utils;
 using static System.Net.Mime.MediaTypeNames;

@@ -13,7 +13,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 
-namespace Supervisor100.Services.DorneNoAPi
+namespace Supervisor100.Services.DorneNoApi
 {
     /// <summary>
     /// Queries the accounting platform's API for one company database, authenticating with that

@@ -1,6 +1,6 @@
 using Supervisor100.Models.DorneNoApiModels;
 
-namespace Supervisor100.Services.DorneNoAPi;
+namespace Supervisor100.Services.DorneNoApi;
 public interface ISNApiService
 {
     /// <summary>
