@@ -35,13 +35,13 @@ namespace Supervisor100.Models.SyncTaskModels
 
     public class SynchroUpdateAttachment
     {
-        public SynchroUpdateData1 data { get; set; }
+        public SynchroUpdateAttachmentData data { get; set; }
     }
 
     /// <summary>
     /// Type and id that reference the attachment.
     /// </summary>
-    public class SynchroUpdateData1
+    public class SynchroUpdateAttachmentData
     {
         public string type { get; set; }
         public string id { get; set; }

@@ -218,7 +218,7 @@ namespace Supervisor100.Services.DigitalNetwork.SendingDocuments
         /// going through the sync process service. It forces sendImmediately to true and uses a
         /// fixed invoice type, and its archive has no metadata file.
         /// </summary>
-        private async Task PostDocumentAsync2(string database, DorneNoConnector client,
+        private async Task PostDocumentDirectAsync(string database, DorneNoConnector client,
             Sage100SyncSendingDocumentsModel sage100SendingDocuments)
         {
             var invoiceModels = new List<InvoiceSyncShortModel>();

@@ -82,7 +82,7 @@ namespace Supervisor100.Services.DorneNo.Api
                     {
                         attachment = new SynchroUpdateAttachment
                         {
-                            data = new SynchroUpdateData1 { type = updateModel.Attachment?.Data?.Type, id = updateModel.Attachment?.Data?.Id }
+                            data = new SynchroUpdateAttachmentData { type = updateModel.Attachment?.Data?.Type, id = updateModel.Attachment?.Data?.Id }
                         }
                     }
                 }
