@@ -54,7 +54,7 @@ namespace Supervisor100.Services.SXP
                 await SendSyncNotificationAsync(database, "Sup.Sxp.Sync.UnlinkUser.Failed", mailToUnlink);
                 throw new InvalidOperationException("UserID not found.");
             }
-            var urlInvoices = "bridge/v1/Businesses/" + businessId.ToUnsecureString() + "/Users/" + userId;
+            var userUrl = "bridge/v1/Businesses/" + businessId.ToUnsecureString() + "/Users/" + userId;
             var httpClient = _httpClientFactory.CreateClient("TalteTix");
             // One idempotency key is generated before the loop and reused on every attempt, so
             // each repeated DELETE is sent as the same request rather than a new one.
@@ -67,7 +67,7 @@ namespace Supervisor100.Services.SXP
             {
                 // A new HttpRequestMessage is built on each pass because a message instance is not
                 // sent twice by HttpClient.
-                var request = new HttpRequestMessage(HttpMethod.Delete, urlInvoices);
+                var request = new HttpRequestMessage(HttpMethod.Delete, userUrl);
                 await SetRequestHeadersDefault(database, request, idempotency);
                 try
                 {
@@ -119,8 +119,8 @@ namespace Supervisor100.Services.SXP
         {
             var httpClient = _httpClientFactory.CreateClient("TalteTix");
             // Only one page of up to 500 users is read; a user beyond that page is not found.
-            var urlInvoices = $"/bridge/v1/businesses/{businessId}/Users?page-items={500}";
-            var request = new HttpRequestMessage(HttpMethod.Get, urlInvoices);
+            var usersUrl = $"/bridge/v1/businesses/{businessId}/Users?page-items=500";
+            var request = new HttpRequestMessage(HttpMethod.Get, usersUrl);
             await SetRequestHeadersDefault(database, request);
 
             var response = await _policyAuthorizationService.SendWithRetryPolicyAsync(httpClient, request, database);
@@ -142,7 +142,7 @@ namespace Supervisor100.Services.SXP
                 else
                 {
                     var erreur = await response.Content.ReadAsStringAsync();
-                    _logger.LogInformation("erreur dans GetUserIdFromBusinessUsers : " + erreur); ;
+                    _logger.LogInformation("erreur dans GetUserIdFromBusinessUsers : " + erreur);
                 }
             }
             catch (Exception ex)

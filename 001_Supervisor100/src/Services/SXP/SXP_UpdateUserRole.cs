@@ -73,14 +73,14 @@ namespace Supervisor100.Services.SXP
                 {
                     throw new InvalidOperationException("BusinessId not found in settings.");
                 }
-                var getbusinessinfo = await GetBusiness(database, businessIdEncrypted.ToUnsecureString());
-                var copilot = getbusinessinfo?.ProductInstances?.FirstOrDefault(p => p.ProductCode.Equals("sage100FR", StringComparison.OrdinalIgnoreCase));
+                var businessInfo = await GetBusiness(database, businessIdEncrypted.ToUnsecureString());
+                var productInstance = businessInfo?.ProductInstances?.FirstOrDefault(p => p.ProductCode.Equals("sage100FR", StringComparison.OrdinalIgnoreCase));
 
                 string taskQueueParameters = await _sqlQueryService.GetTaskQueueParameters(database, "Sup.Sxp.Sync.UpdateRole");
 
-                var permissionsAsk = JsonConvert.DeserializeObject<PermissionsPayload>(taskQueueParameters ?? "");
+                var permissionsRequest = JsonConvert.DeserializeObject<PermissionsPayload>(taskQueueParameters ?? "");
 
-                var permissionsUpdate = permissionsAsk?.Permissions == null ? null : JsonConvert.DeserializeObject<List<Permission>>(permissionsAsk.Permissions);
+                var permissionsUpdate = permissionsRequest?.Permissions == null ? null : JsonConvert.DeserializeObject<List<Permission>>(permissionsRequest.Permissions);
                 // remove all copilot "Sage100FR_Copilot_All"
                 permissionsUpdate?.RemoveAll(p => p.Name == "Sage100FR_Copilot_All");
 
@@ -91,27 +91,26 @@ namespace Supervisor100.Services.SXP
                     throw new InvalidOperationException("Task queue parameters are missing.");
                 }
 
-                var userMail = permissionsAsk.UserMail;
-                var typeBase = permissionsAsk.TypeBase;
+                var userMail = permissionsRequest.UserMail;
+                var typeBase = permissionsRequest.TypeBase;
 
                 var permissionsNameToUpdate = permissionsUpdate.Select(p => p.Name).ToList();
                 var sxpRoleName = await _sqlQueryService.GetSXPRoleName(database, userMail);
 
-                var scxpRoleName = sxpRoleName;
-                if (string.IsNullOrEmpty(scxpRoleName))
+                if (string.IsNullOrEmpty(sxpRoleName))
                 {
                     throw new InvalidOperationException($"SXP role Name not found in database cpta for user {userMail}.");
                 }
-                // copilot is null when the business lookup failed or has no product instance with
-                // code "sage100FR"; without its tenant the role can't be read.
-                if (copilot == null)
+                // productInstance is null when the business lookup failed or has no product
+                // instance with code "sage100FR"; without its tenant the role can't be read.
+                if (productInstance == null)
                 {
                     throw new InvalidOperationException("No sage100FR product instance found for the business.");
                 }
-                var userSxpRoles = await GetSxpRoleUser(database, copilot.TenantId, scxpRoleName)
-                    ?? throw new InvalidOperationException($"Permissions of SXP role {scxpRoleName} could not be read.");
-                var payload = new List<object>();
-                var payload_remove = new List<object>();
+                var userSxpRoles = await GetSxpRoleUser(database, productInstance.TenantId, sxpRoleName)
+                    ?? throw new InvalidOperationException($"Permissions of SXP role {sxpRoleName} could not be read.");
+                var permissionsToAdd = new List<object>();
+                var permissionsToRemove = new List<object>();
 
                 // Permissions are grouped by base name so each permission family is compared as a
                 // whole; "Sales_Read" and "Sales_Write" both fall under "Sales".
@@ -151,14 +150,14 @@ namespace Supervisor100.Services.SXP
                         // Names held by the role but not requested are removed, names requested
                         // but not held are added. Example: requested [Sales_Read], held
                         // [Sales_All] gives remove Sales_All, add Sales_Read.
-                        payload_remove.AddRange(compareList.Except(updateList).Select(p => new { name = p }));
-                        payload.AddRange(updateList.Except(compareList).Select(p => new { name = p }));
+                        permissionsToRemove.AddRange(compareList.Except(updateList).Select(p => new { name = p }));
+                        permissionsToAdd.AddRange(updateList.Except(compareList).Select(p => new { name = p }));
                     }
                 }
                 // Distinct compares the anonymous objects by value, so a name repeated in the
                 // input is sent once.
-                var payload_ = new { add = payload.Distinct().ToList(), remove = payload_remove.Distinct().ToList() };
-                await SendUpdateSxpRoleUser(database, payload_, copilot.TenantId, scxpRoleName, typeBase, userMail);
+                var permissionsChange = new { add = permissionsToAdd.Distinct().ToList(), remove = permissionsToRemove.Distinct().ToList() };
+                await SendUpdateSxpRoleUser(database, permissionsChange, productInstance.TenantId, sxpRoleName, typeBase, userMail);
 
             }
             catch (Exception ex)
@@ -185,11 +184,11 @@ namespace Supervisor100.Services.SXP
         /// Reads one page of up to 500 permissions for the role. It returns null on a non-success
         /// status, and on a parse error it logs the body and rethrows.
         /// </summary>
-        public async Task<List<UserRole>> GetSxpRoleUser(string database, string TenantId, string roleName, string? filter = null)
+        public async Task<List<UserRole>> GetSxpRoleUser(string database, string tenantId, string roleName, string? filter = null)
         {
             var httpClient = _httpClientFactory.CreateClient("TalteTix");
             int pageSize = 500;
-            string permissionsUrl = $"/bridge/v1/tenants/{TenantId}/roles/{roleName}/permissions?page-items={pageSize}";
+            string permissionsUrl = $"/bridge/v1/tenants/{tenantId}/roles/{roleName}/permissions?page-items={pageSize}";
             HttpRequestMessage requestPermission = new HttpRequestMessage(HttpMethod.Get, permissionsUrl);
             await SetRequestHeadersDefault(database, requestPermission);
             var responsePermission = await _policyAuthorizationService.SendWithRetryPolicyAsync(httpClient, requestPermission, database);
@@ -198,15 +197,13 @@ namespace Supervisor100.Services.SXP
                 if (responsePermission.IsSuccessStatusCode)
                 {
                     var resultPermission = await responsePermission.Content.ReadAsStringAsync();
-                    var permission = JsonConvert.DeserializeObject<List<UserRole>>(resultPermission);
-                    return permission;
+                    return JsonConvert.DeserializeObject<List<UserRole>>(resultPermission);
                 }
 
             }
             catch (Exception ex)
             {
-                string response;
-                response = await responsePermission.Content.ReadAsStringAsync();
+                string response = await responsePermission.Content.ReadAsStringAsync();
                 _logger.LogError(ex, "Error occurred while parsing user role for database {databaseName} response: {response}", database, response);
                 throw;
             }
@@ -215,10 +212,10 @@ namespace Supervisor100.Services.SXP
             return null;
 
         }
-        public async Task SendUpdateSxpRoleUser(string database, object permissionsUpdate, string TenantId, string roleName, string? typeBase, string userEmail)
+        public async Task SendUpdateSxpRoleUser(string database, object permissionsUpdate, string tenantId, string roleName, string? typeBase, string userEmail)
         {
             var httpClient = _httpClientFactory.CreateClient("TalteTix");
-            string urlInvoices = $"/bridge/v1/tenants/{TenantId}/roles/{roleName}/permissions";
+            string permissionsUrl = $"/bridge/v1/tenants/{tenantId}/roles/{roleName}/permissions";
 
             string body = JsonConvert.SerializeObject(permissionsUpdate, Newtonsoft.Json.Formatting.Indented);
             // 1200 minutes is 20 hours, so a change that stays pending can hold this call for that
@@ -235,8 +232,8 @@ namespace Supervisor100.Services.SXP
             // then the change is still pending and the method throws.
             while (DateTime.UtcNow < maxTime)
             {
-                HttpRequestMessage request = new HttpRequestMessage(HttpMethod.Patch, urlInvoices);
-                request.Content = new StringContent(body.ToString(), Encoding.UTF8, "application/json");
+                HttpRequestMessage request = new HttpRequestMessage(HttpMethod.Patch, permissionsUrl);
+                request.Content = new StringContent(body, Encoding.UTF8, "application/json");
 
                 await SetRequestHeadersDefault(database, request, idempotency);
 
@@ -259,21 +256,20 @@ namespace Supervisor100.Services.SXP
                     }
                     else
                     {
-                        var reponse = await response.Content.ReadAsStringAsync();
-                        WriteLogInfo($"Update role {roleName} for {userEmail} failed : {reponse}");
-                        var payloadFailed = new { userName = userEmail, error = reponse };
-                        var payloadFromated = JsonConvert.SerializeObject(payloadFailed);
-                        await SendSyncNotificationAsync(database, "Sup.Sxp.Sync.RoleUpdate.Failed", payloadFromated);
+                        var errorContent = await response.Content.ReadAsStringAsync();
+                        WriteLogInfo($"Update role {roleName} for {userEmail} failed : {errorContent}");
+                        var payloadFailed = new { userName = userEmail, error = errorContent };
+                        var payloadFormatted = JsonConvert.SerializeObject(payloadFailed);
+                        await SendSyncNotificationAsync(database, "Sup.Sxp.Sync.RoleUpdate.Failed", payloadFormatted);
                         // This exception is thrown inside the try, so the catch below logs it and
                         // throws a new SxpErrorException in its place.
-                        throw new SxpErrorException("Erreur principale send PATCH user role : " + reponse);
+                        throw new SxpErrorException("Erreur principale send PATCH user role : " + errorContent);
                     }
 
                 }
                 catch (Exception ex)
                 {
-                    string responseContent;
-                    responseContent = await response.Content.ReadAsStringAsync();
+                    string responseContent = await response.Content.ReadAsStringAsync();
                     _logger.LogError(ex, "Error occurred while sending PATCH user role for database {databaseName} response: {response}", database, responseContent);
                     throw new SxpErrorException("Erreur principale send PATCH user role : " + responseContent);
                 }
@@ -286,36 +282,35 @@ namespace Supervisor100.Services.SXP
         /// <summary>
         /// Errors are logged and swallowed; the caller gets null on any failure.
         /// </summary>
-        public async Task<BusinessInfo> GetBusiness(string database, string BusinessId, string? filter = null)
+        public async Task<BusinessInfo> GetBusiness(string database, string businessId, string? filter = null)
         {
-            string url = $"/organisation/v1/businesses/{BusinessId}/information";
-            var httpClient2 = _httpClientFactory.CreateClient("TalteTix");
+            string url = $"/organisation/v1/businesses/{businessId}/information";
+            var httpClient = _httpClientFactory.CreateClient("TalteTix");
 
-            HttpRequestMessage request2 = new HttpRequestMessage(HttpMethod.Get, url);
+            HttpRequestMessage request = new HttpRequestMessage(HttpMethod.Get, url);
             // The GET also carries a fresh idempotency key, which differs on every call.
             string idempotency = Guid.NewGuid().ToString();
 
-            await SetRequestHeadersDefault(database, request2, idempotency);
+            await SetRequestHeadersDefault(database, request, idempotency);
 
             try
             {
-                var response2 = await _policyAuthorizationService.SendWithRetryPolicyAsync(httpClient2, request2, database);
-                if (response2.IsSuccessStatusCode)
+                var response = await _policyAuthorizationService.SendWithRetryPolicyAsync(httpClient, request, database);
+                if (response.IsSuccessStatusCode)
                 {
-                    var resultCustomer = await response2.Content.ReadAsStringAsync();
-                    var SXPCompany = JsonConvert.DeserializeObject<BusinessInfo>(resultCustomer);
-                    return SXPCompany;
+                    var result = await response.Content.ReadAsStringAsync();
+                    return JsonConvert.DeserializeObject<BusinessInfo>(result);
                 }
                 else
                 {
-                    var resultCustomer = await response2.Content.ReadAsStringAsync();
-                    _logger.LogError(" Get business information failed : " + resultCustomer + ".");
+                    var result = await response.Content.ReadAsStringAsync();
+                    _logger.LogError(" Get business information failed : " + result + ".");
                 }
 
             }
             catch (Exception ex)
             {
-                _logger.LogError(ex, "An exception occurred while getting business information for BusinessId: {BusinessId}.", BusinessId);
+                _logger.LogError(ex, "An exception occurred while getting business information for BusinessId: {BusinessId}.", businessId);
             }
             return null;
 
