@@ -61,7 +61,7 @@ public class ReportingScheduleModel
     [JsonIgnore]
     public DateTime? CreatedAt => this.Meta?.TryGetValue("createdAt", out var timestampToken) == true
         ? timestampToken?.ToObject<DateTime>()
-        : (DateTime?)null;
+        : null;
 
     /// <summary>
     /// Last update timestamp extracted from meta.
@@ -69,7 +69,7 @@ public class ReportingScheduleModel
     [JsonIgnore]
     public DateTime? UpdatedAt => this.Meta?.TryGetValue("updatedAt", out var timestampToken) == true
         ? timestampToken?.ToObject<DateTime>()
-        : (DateTime?)null;
+        : null;
 
     /// <summary>
     /// Valid period types for reporting schedules.

@@ -61,8 +61,7 @@ namespace Supervisor100.Services.DorneNoApi
                 // Define custom settings with the JsonApiSerializer
                 var settings = new JsonApiSerializerSettings();
                 // Return a List of Invoices parsed from the JSON API formatted data
-                var result = JsonConvert.DeserializeObject<List<InvoiceModel>>(jsonResponse, settings);
-                return result;
+                return JsonConvert.DeserializeObject<List<InvoiceModel>>(jsonResponse, settings);
             }
 
             return null;

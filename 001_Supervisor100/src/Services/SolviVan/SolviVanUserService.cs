@@ -42,17 +42,13 @@ namespace Supervisor100.Services.SolviVan
 		/// <inheritdoc/>
 		protected override async Task<SecureString> GetAudience(string database)
 		{
-			var isAudience = await _settingsService.GetSettingsCryptedAsync(database, "SysMod.P6", false);
-
-			return isAudience;
+			return await _settingsService.GetSettingsCryptedAsync(database, "SysMod.P6", false);
 		}
 
 		/// <inheritdoc/>
 		protected override async Task<SecureString> GetClientId(string database)
 		{
-			var isClientId = await _settingsService.GetSettingsCryptedAsync(database, "SysMod.P7", false);
-
-			return isClientId;
+			return await _settingsService.GetSettingsCryptedAsync(database, "SysMod.P7", false);
 		}
 
 		/// <inheritdoc/>
@@ -60,9 +56,7 @@ namespace Supervisor100.Services.SolviVan
 		{
 			// Unlike the audience and client identifier reads, the refresh token is read with the
 			// last argument set to true.
-			var isRefreshToken = await _settingsService.GetSettingsCryptedAsync(database, "SysMod.P10", true);
-
-			return isRefreshToken;
+			return await _settingsService.GetSettingsCryptedAsync(database, "SysMod.P10", true);
 		}
 
 		protected override string GetHttpClientId()
