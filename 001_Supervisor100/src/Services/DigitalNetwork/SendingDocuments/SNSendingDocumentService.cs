@@ -195,11 +195,11 @@ namespace Supervisor100.Services.DigitalNetwork.SendingDocuments
                 // Only a no-retry failure marks the invoices as errored in the accounting
                 // database. Any other exception is rethrown unchanged, so the batch stays eligible
                 // for a later attempt.
-                if (e is TaskQueueNoRetryException)
+                if (e is TaskQueueNoRetryException noRetryException)
                 {
                     // This awaits a database write inside the catch block. If that write throws,
                     // its exception replaces the original one, and the original is not rethrown.
-                    await UpdateInvoicesStatusRejectedAndCommentError(database, e as TaskQueueNoRetryException,sage100SendingDocuments);
+                    await UpdateInvoicesStatusRejectedAndCommentError(database, noRetryException,sage100SendingDocuments);
                 }
                 // The exception is always rethrown, even after the status update, so the caller
                 // still sees the failure. A bare throw keeps the original stack trace.
@@ -208,8 +208,8 @@ namespace Supervisor100.Services.DigitalNetwork.SendingDocuments
             finally
             {
                 // Runs on success and failure alike, so the temporary CSV files, metadata and
-                // archive never outlive the call. If the failure came before line 130 assigned it,
-                // zipFolder is still an empty string when this runs.
+                // archive never outlive the call. If the failure came before zipFolder was assigned,
+                // it is still an empty string when this runs.
                 SyncUtils.DeleteFilesFolder(zipFolder);
             }
         }
@@ -306,9 +306,9 @@ namespace Supervisor100.Services.DigitalNetwork.SendingDocuments
             }
             catch (Exception e)
             {
-                if (e is TaskQueueNoRetryException)
+                if (e is TaskQueueNoRetryException noRetryException)
                 {
-                    await UpdateInvoicesStatusRejectedAndCommentError(database, e as TaskQueueNoRetryException,sage100SendingDocuments);
+                    await UpdateInvoicesStatusRejectedAndCommentError(database, noRetryException,sage100SendingDocuments);
                 }
                 throw;
             }
