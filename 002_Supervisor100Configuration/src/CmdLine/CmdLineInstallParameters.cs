@@ -17,7 +17,7 @@ public class CmdLineInstallParameters
     /// Hidden from generated help output, and defaults to an empty string when omitted.
     /// </summary>
     [Option("option0", Required = false, Hidden = true)]
-    public string UserP { get; set; } = "";
+    public string UserPassword { get; set; } = "";
 
     [Option("file", Required = true)]
     public string SupervisorPath { get; set; }

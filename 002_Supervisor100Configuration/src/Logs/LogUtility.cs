@@ -1,3 +1,4 @@
+using Supervisor100Configuration.Constants;
 using Supervisor100Configuration.Models;
 using System;
 using System.IO;
@@ -13,7 +14,7 @@ public static class LogUtility
     /// <summary>
     /// Defaults to the executable's folder until SetLogDirPath changes it.
     /// </summary>
-    private static string _logPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LogConfigSetup.txt");
+    private static string _logPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, ServiceConstants.LogConfig);
 
     /// <summary>
     /// Cleanup the log file before creation new log session
@@ -32,7 +33,7 @@ public static class LogUtility
     {
         if (!string.IsNullOrEmpty(logDirPath))
         {
-            _logPath = Path.Combine(logDirPath, "LogConfigSetup.txt");
+            _logPath = Path.Combine(logDirPath, ServiceConstants.LogConfig);
             // Changing the folder also deletes any existing log there, which starts a new session.
             CleanLog();
         }

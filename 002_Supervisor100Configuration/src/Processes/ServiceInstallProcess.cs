@@ -20,7 +20,7 @@ public class ServiceInstallProcess : IProcess
             IsOnPremise = cmdLine.IsOnPremise,
             UnInstall = false,
             Close = false,
-            Password = cmdLine.UserP.ToSecureString(),
+            Password = cmdLine.UserPassword.ToSecureString(),
             SupervisorPath = cmdLine.SupervisorPath,
             SqlServer = cmdLine.SqlServer
         };

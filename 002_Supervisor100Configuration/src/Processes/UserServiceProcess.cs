@@ -84,7 +84,7 @@ public class UserServiceProcess : IProcess
                 // never stops here.
                 if (_uninstall)
                 {
-                    LogUtility.CreateLog("CreateUser", "Échec de la suppression de l'utilisateur: " + ex.Message);
+                    LogUtility.CreateLog(ProcessConstants.Process_CreateUser, "Échec de la suppression de l'utilisateur: " + ex.Message);
                 }
                 else if (!userExists)
                 {
@@ -106,7 +106,7 @@ public class UserServiceProcess : IProcess
         catch (Exception ex) 
         {
             // Every failure is logged and then rethrown, so the caller still sees it.
-            LogUtility.CreateLog("CreateUser", ex.Message);
+            LogUtility.CreateLog(ProcessConstants.Process_CreateUser, ex.Message);
             throw;
         }
     }
@@ -153,7 +153,7 @@ public class UserServiceProcess : IProcess
         }
         catch (Exception ex)
         {
-            LogUtility.CreateLog("CreateUser", "Échec de la suppression de l'utilisateur: " + ex.Message);
+            LogUtility.CreateLog(ProcessConstants.Process_CreateUser, "Échec de la suppression de l'utilisateur: " + ex.Message);
         }
         
         return false;
@@ -272,7 +272,7 @@ public class UserServiceProcess : IProcess
         }
         catch (Exception ex)
         {
-            LogUtility.CreateLog("CreateUser", "Impossible de résoudre le SID: " + ex.Message);
+            LogUtility.CreateLog(ProcessConstants.Process_CreateUser, "Impossible de résoudre le SID: " + ex.Message);
             return null;
         }
     }
@@ -300,7 +300,7 @@ public class UserServiceProcess : IProcess
         }
         catch (Exception ex)
         {
-            LogUtility.CreateLog("CreateUser", "Échec suppression profils WMI: " + ex.Message);
+            LogUtility.CreateLog(ProcessConstants.Process_CreateUser, "Échec suppression profils WMI: " + ex.Message);
         }
     }
 
@@ -341,14 +341,14 @@ public class UserServiceProcess : IProcess
                     }
                     catch (Exception ex)
                     {
-                        LogUtility.CreateLog("CreateUser", $"Impossible de supprimer {dir}: {ex.Message}");
+                        LogUtility.CreateLog(ProcessConstants.Process_CreateUser, $"Impossible de supprimer {dir}: {ex.Message}");
                     }
                 }
             }
         }
         catch (Exception ex)
         {
-            LogUtility.CreateLog("CreateUser", "Échec suppression dossiers profil: " + ex.Message);
+            LogUtility.CreateLog(ProcessConstants.Process_CreateUser, "Échec suppression dossiers profil: " + ex.Message);
         }
     }
 
@@ -381,7 +381,7 @@ public class UserServiceProcess : IProcess
         }
         catch (Exception ex)
         {
-            LogUtility.CreateLog("CreateUser", "Échec nettoyage registre ProfileList: " + ex.Message);
+            LogUtility.CreateLog(ProcessConstants.Process_CreateUser, "Échec nettoyage registre ProfileList: " + ex.Message);
         }
     }
 
@@ -449,7 +449,7 @@ public class UserServiceProcess : IProcess
         }
         catch (Exception ex)
         {
-            LogUtility.CreateLog("CreateUser", "Échec révocation SeServiceLogonRight: " + ex.Message);
+            LogUtility.CreateLog(ProcessConstants.Process_CreateUser, "Échec révocation SeServiceLogonRight: " + ex.Message);
         }
     }
 
