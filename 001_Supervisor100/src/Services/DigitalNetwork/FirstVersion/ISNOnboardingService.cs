@@ -12,13 +12,13 @@ namespace Supervisor100.Services.DigitalNetwork.FirstVersion
         /// <summary>
         /// Returns the enrollment Guid created.
         /// </summary>
-        Task<Guid> CreateSNAppEnRollments(DorneNoConnector client, string database);
-        Task SetAppEnRollmentId(DorneNoConnector client, string database);
-        Task<Guid> GetAppEnRollmentId(DorneNoConnector client, string database);
-        Task<Guid> GetSNAppEnRollmentId(DorneNoConnector client, string database);
+        Task<Guid> CreateSNAppEnrollments(DorneNoConnector client, string database);
+        Task SetAppEnrollmentId(DorneNoConnector client, string database);
+        Task<Guid> GetAppEnrollmentId(DorneNoConnector client, string database);
+        Task<Guid> GetSNAppEnrollmentId(DorneNoConnector client, string database);
         /// <summary>
         /// Returns a count rather than an id.
         /// </summary>
-        Task<int> GetSNCountAppEnRollmentId(DorneNoConnector client, string database);
+        Task<int> GetSNCountAppEnrollmentId(DorneNoConnector client, string database);
     }
 }

@@ -20,36 +20,36 @@ namespace Supervisor100.Services.DigitalNetwork.FirstVersion
             _settingsService = settingsService;
         }
 
-        public Task<Guid> CreateSNAppEnRollments(DorneNoConnector client, string database)
+        public Task<Guid> CreateSNAppEnrollments(DorneNoConnector client, string database)
         {
             return client.CreateAppEnrollmentAsync();
         }
 
-        public async Task SetAppEnRollmentId(DorneNoConnector client, string database)
+        public async Task SetAppEnrollmentId(DorneNoConnector client, string database)
         {
-            var model = new AppEnrollmentSettingsModel { AppEnrollmentId = (await GetSNAppEnRollmentId(client, database)).ToString() };
+            var model = new AppEnrollmentSettingsModel { AppEnrollmentId = (await GetSNAppEnrollmentId(client, database)).ToString() };
             await _settingsService.SetSettingsAsync(database, AppEnrollmentSettingsKey, JsonConvert.SerializeObject(model));
         }
 
         /// <summary>
         /// The stored enrollment; one is found or created on the network when none is stored.
         /// </summary>
-        public async Task<Guid> GetAppEnRollmentId(DorneNoConnector client, string database)
+        public async Task<Guid> GetAppEnrollmentId(DorneNoConnector client, string database)
         {
             string stored = await _settingsService.GetSettingsAsync(database, AppEnrollmentSettingsKey);
             if (Guid.TryParse(JsonConvert.DeserializeObject<AppEnrollmentSettingsModel>(stored ?? "")?.AppEnrollmentId, out Guid id))
                 return id;
-            await SetAppEnRollmentId(client, database);
+            await SetAppEnrollmentId(client, database);
             return Guid.Parse(JsonConvert.DeserializeObject<AppEnrollmentSettingsModel>(await _settingsService.GetSettingsAsync(database, AppEnrollmentSettingsKey))!.AppEnrollmentId!);
         }
 
-        public async Task<Guid> GetSNAppEnRollmentId(DorneNoConnector client, string database)
+        public async Task<Guid> GetSNAppEnrollmentId(DorneNoConnector client, string database)
         {
             var enrollments = await client.GetAppEnrollmentsAsync();
-            return enrollments.Count > 0 ? enrollments[0] : await CreateSNAppEnRollments(client, database);
+            return enrollments.Count > 0 ? enrollments[0] : await CreateSNAppEnrollments(client, database);
         }
 
-        public async Task<int> GetSNCountAppEnRollmentId(DorneNoConnector client, string database)
+        public async Task<int> GetSNCountAppEnrollmentId(DorneNoConnector client, string database)
         {
             return (await client.GetAppEnrollmentsAsync()).Count;
         }

@@ -279,7 +279,7 @@ namespace Supervisor100.Services.DigitalNetwork.SendingDocuments
                 BatchSubmitter.CreateZipFile(zipArchiveName, filenames,documentAttachmentModels);
 
 
-                Guid appEnrollmentId = await _onboardingService.GetAppEnRollmentId(client, database);
+                Guid appEnrollmentId = await _onboardingService.GetAppEnrollmentId(client, database);
 
                 var syncRequestModel = await BatchSubmitter.UploadToDorneNoAsync(client, appEnrollmentId, zipArchiveName,false);
 
