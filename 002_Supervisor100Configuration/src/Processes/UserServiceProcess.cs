@@ -223,7 +223,7 @@ public class UserServiceProcess : IProcess
     {
         // Obtenir le répertoire du fichier exécutable
         string? directoryPath = Path.GetDirectoryName(_exePathSupervisor);
-        string QualifiedUserName = DomainHelper.GetQualifiedUserName(ServiceConstants.UserSupervisor100);
+        string qualifiedUserName = DomainHelper.GetQualifiedUserName(ServiceConstants.UserSupervisor100);
 
         // A bare file name gives an empty directory, and in that case no rights are changed.
         if (!string.IsNullOrEmpty(directoryPath))
@@ -234,7 +234,7 @@ public class UserServiceProcess : IProcess
 
             // Ajouter les autorisations de lecture/écriture et exécution pour l'utilisateur
             directorySecurity.AddAccessRule(new FileSystemAccessRule(
-                QualifiedUserName,
+                qualifiedUserName,
                 FileSystemRights.Modify,
                 InheritanceFlags.ContainerInherit | InheritanceFlags.ObjectInherit,
                 PropagationFlags.None,
